@@ -37,4 +37,10 @@ public class YCOGGraphRenderer : GraphRenderer
             _firstRecordTime = recordSample.Time;
         Insert(new Vector2(recordSample.Time - _firstRecordTime, recordSample.Value.y));
     }
+
+    public override void Clear()
+    {
+        base.Clear();
+        _samplesRaw.Clear();
+    }
 }
