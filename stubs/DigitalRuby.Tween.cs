@@ -54,7 +54,8 @@ namespace DigitalRuby.Tween
                 previous.Stop(TweenStopBehavior.DoNotModify);
             FloatTween tween = new FloatTween();
             _running[(obj, key)] = tween;
-            EngineLoop.StartRoutine(null, tween.Run(obj, start, end, duration, scaleFunc, progress));
+            // Stepped from this frame on, as by the library's own Update running after the scripts'.
+            EngineLoop.StartRoutine(null, tween.Run(obj, start, end, duration, scaleFunc, progress)).frame--;
             return tween;
         }
     }
