@@ -110,12 +110,12 @@ public class ProgressBar : MonoBehaviour
                 _rectTransform.anchorMax = new Vector2(_progress, _rectTransform.anchorMax.y);
                 break;
             case Direction.RightToLeft:
-                // For right-to-left the left anchor moves, so the filled width is 1 minus
-                // progress.
-                _rectTransform.anchorMin = new Vector2(_progress, _rectTransform.anchorMin.y);
+                // For right-to-left the left anchor moves to 1 minus progress, so the filled width
+                // is the progress.
+                _rectTransform.anchorMin = new Vector2(1f - _progress, _rectTransform.anchorMin.y);
                 break;
             case Direction.UpToDown:
-                _rectTransform.anchorMin = new Vector2(_rectTransform.anchorMin.x, _progress);
+                _rectTransform.anchorMin = new Vector2(_rectTransform.anchorMin.x, 1f - _progress);
                 break;
             case Direction.DownToUp:
                 _rectTransform.anchorMax = new Vector2(_rectTransform.anchorMax.x, _progress);
