@@ -109,13 +109,14 @@ public class PlatformLeaning : MonoBehaviour
         // duration of 0.
         float transitionDuration = currentXNormalized / 4.0f;
 
+        // Set before the motion starts, since a level platform ends it, and sets Done, at once.
+        _status.Status = StatusType.Flattening;
+
         _leaningCoroutine = StartCoroutine(LeanCoroutine(
             AnimationCurve.Linear(Time.realtimeSinceStartup, 0.0f, Time.realtimeSinceStartup + transitionDuration, 1.0f), 
             _platformTarget.rotation, 
             Quaternion.Euler(0.0f, 0.0f, 0.0f)
         ));
-
-        _status.Status = StatusType.Flattening;
     }
 
     

@@ -57,7 +57,7 @@ public class SwayGaugeContainer : MonoBehaviour
         gradient.colorKeys = new[] {
                 new GradientColorKey(UIConstants.Blue, norm / 200f),
                 new GradientColorKey(UIConstants.Orange, norm / 200f + 0.001f),
-                new GradientColorKey(UIConstants.Orange, norm / 1f)
+                new GradientColorKey(UIConstants.Orange, 1f)
             };
         _progressGauge.Gradient = gradient;
     }

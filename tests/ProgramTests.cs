@@ -202,7 +202,13 @@ public class ProgramTests
     public void InterruptionFlattensAndResumeRunsTheSameTrialAgain()
     {
         Host host = StartMenu();
-        host.Do("type Age 30", "click Start", "click Start", "wait 1", "click Interrupt");
+        // Interrupted before the platform has moved, it is level at once and the trial can run again.
+        host.Do("type Age 30", "click Start", "click Start", "click Interrupt");
+        Assert.Equal(PlatformLeaning.StatusType.Done, Find<PlatformLeaning>("PlatformLeaning").Status);
+        host.Do("click Resume");
+        RunUntil("Recording");
+
+        host.Do("wait 1", "click Interrupt");
         Assert.Equal(TrialTile.StatusType.Interrupted, Find<TrialTile>("ToesDown1").Status);
         Assert.Equal(PlatformLeaning.StatusType.Flattening, Find<PlatformLeaning>("PlatformLeaning").Status);
         Assert.NotNull(GameObject.Find("InterruptionPopup"));
