@@ -115,7 +115,7 @@ public class PlatformLeaning : MonoBehaviour
         _leaningCoroutine = StartCoroutine(LeanCoroutine(
             AnimationCurve.Linear(Time.realtimeSinceStartup, 0.0f, Time.realtimeSinceStartup + transitionDuration, 1.0f), 
             _platformTarget.rotation, 
-            Quaternion.Euler(0.0f, 0.0f, 0.0f)
+            Quaternion.identity
         ));
     }
 

@@ -32,7 +32,7 @@ public class SwayGaugeContainer : MonoBehaviour
         {
             _swayEnergyValue.text = $"{Mathf.RoundToInt(value)}";
             // A value of 100 fills half the gauge; values above 200 go past full scale.
-            _progressGauge.Progress = value / 200f;
+            _progressGauge.Progress = value / Variables.MaxSwayEnergy;
         }
     }
 
@@ -46,7 +46,7 @@ public class SwayGaugeContainer : MonoBehaviour
         float norm = Variables.GetNorm(_toesUp, _trialIndex);
         // Same 200 full scale as the gauge, so the marker lines up with the bar; a norm of 50 sits
         // at 0.25.
-        float normProgress = norm / 200f;
+        float normProgress = norm / Variables.MaxSwayEnergy;
 
         _norm.anchorMin = new Vector2(_norm.anchorMin.x, normProgress);
         _norm.anchorMax = new Vector2(_norm.anchorMax.x, normProgress);
@@ -55,8 +55,8 @@ public class SwayGaugeContainer : MonoBehaviour
         // Blue below the norm and orange just above it, switching within 0.001 of the norm
         // position.
         gradient.colorKeys = new[] {
-                new GradientColorKey(UIConstants.Blue, norm / 200f),
-                new GradientColorKey(UIConstants.Orange, norm / 200f + 0.001f),
+                new GradientColorKey(UIConstants.Blue, normProgress),
+                new GradientColorKey(UIConstants.Orange, normProgress + 0.001f),
                 new GradientColorKey(UIConstants.Orange, 1f)
             };
         _progressGauge.Gradient = gradient;
@@ -68,7 +68,7 @@ public class SwayGaugeContainer : MonoBehaviour
 
         Trial trial = _toesUp ? Variables.Trial_ToesUp[_trialIndex] : Variables.Trial_ToesDown[_trialIndex];
         // A fall is shown as a full gauge whatever energy was recorded.
-        SwayEnergy = trial.Fall ? 200f : trial.SwayEnergy;
+        SwayEnergy = trial.Fall ? Variables.MaxSwayEnergy : trial.SwayEnergy;
     }
 
     /// <summary>

@@ -21,7 +21,7 @@ public struct Trial
         {
             YCOGGraph = new List<Vector2>(),
             YGraphTexture = null,
-            SwayEnergy = 200f,
+            SwayEnergy = Variables.MaxSwayEnergy,
             Fall = false
         };
     }

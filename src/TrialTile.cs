@@ -129,7 +129,7 @@ public class TrialTile : MonoBehaviour {
         gradient.colorKeys = new GradientColorKey[] {
             new GradientColorKey(UIConstants.Blue, start / _maxSwayEnergy),
             new GradientColorKey(UIConstants.Orange, start / _maxSwayEnergy + 0.001f),
-            new GradientColorKey(UIConstants.Orange, start / 1)
+            new GradientColorKey(UIConstants.Orange, 1f)
         };
         
         _swayEnergyProgressBar.Gradient = gradient;
