@@ -35,7 +35,7 @@ public class StateMachineRunner : MonoBehaviour
     /// </summary>
     private StateMachine _stateMachine = new StateMachine(null);
 
-    // Values to be passed down between state robots.
+    // Values to be passed down between states.
     public readonly ADTStateSharedData adtSharedData = new ADTStateSharedData();
 
     /// <summary>

@@ -60,17 +60,17 @@ public class ValidationPopup : MonoBehaviour
     #endregion
     
     #region Private Methods
-    private void GenerateIcons(IEnumerable<TrialTile.StatusType> toesDownTrialStatuss, IEnumerable<TrialTile.StatusType> toesUpTrialStatuss) {
+    private void GenerateIcons(IEnumerable<TrialTile.StatusType> toesDownTrialStatuses, IEnumerable<TrialTile.StatusType> toesUpTrialStatuses) {
         // Icons from the previous call are removed before new ones are created, so each call
         // leaves one icon per trial once the old objects are destroyed at the end of the frame.
         foreach (GameObject prefabInstance in _previouslyInstantiated)
             Destroy(prefabInstance);
         _previouslyInstantiated.Clear();
         
-        foreach (var trialStatus in toesDownTrialStatuss)
+        foreach (var trialStatus in toesDownTrialStatuses)
             _previouslyInstantiated.Add(Instantiate(GetPrefabForStatus(trialStatus), _toesDownTrialsContainer));
         
-        foreach (var trialStatus in toesUpTrialStatuss)
+        foreach (var trialStatus in toesUpTrialStatuses)
             _previouslyInstantiated.Add(Instantiate(GetPrefabForStatus(trialStatus), _toesUpTrialsContainer));
     }
     
