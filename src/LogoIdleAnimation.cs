@@ -37,7 +37,7 @@ public class LogoIdleAnimation : MonoBehaviour
 
         // Grows over the first 3 s, then pulses between 0.95 and 1.0, starting at 1.0 so there is
         // no jump.
-        if (_stopwatch.Elapsed.TotalSeconds < 3f)
+        if (time < 3f)
             return Ease(time / 3f);
         else
             return (Mathf.Cos(time - 3f) * 0.025f) + 0.975f;

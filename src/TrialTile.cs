@@ -121,14 +121,14 @@ public class TrialTile : MonoBehaviour {
     private void Start() {
         // Reads the norm for Variables.PatientAge, so the age must be set before this tile starts.
         // A _trialIndex outside [0, 4] throws.
-        float start = Variables.GetNorm(_toesUp, _trialIndex);
+        float norm = Variables.GetNorm(_toesUp, _trialIndex);
 
         var gradient = new Gradient();
         // Blue up to the norm's fraction and orange just above it; the 0.001 gap makes a hard
         // edge. With a norm of 76.138 the switch is at about 0.381.
         gradient.colorKeys = new GradientColorKey[] {
-            new GradientColorKey(UIConstants.Blue, start / _maxSwayEnergy),
-            new GradientColorKey(UIConstants.Orange, start / _maxSwayEnergy + 0.001f),
+            new GradientColorKey(UIConstants.Blue, norm / _maxSwayEnergy),
+            new GradientColorKey(UIConstants.Orange, norm / _maxSwayEnergy + 0.001f),
             new GradientColorKey(UIConstants.Orange, 1f)
         };
         
@@ -227,7 +227,7 @@ public class TrialTile : MonoBehaviour {
     
     private void TweenSwayEnergyTo(float target) {
         // Starts from the bar's current value, so retargeting mid-animation does not jump.
-        _swayEnergyTween = gameObject.Tween("SwayEnergyProgress", _swayEnergyProgressBar.Progress + 0.0f, target, /* duration */ 0.5f,
+        _swayEnergyTween = gameObject.Tween("SwayEnergyProgress", _swayEnergyProgressBar.Progress, target, /* duration */ 0.5f,
             TweenScaleFunctions.CubicEaseOut, (tween) => {
                 _swayEnergyProgressBar.Progress = tween.CurrentValue;
             });
